@@ -303,9 +303,9 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
                 }
                 clsFunction objAudit = new clsFunction();
                 System.DateTime CTime = System.DateTime.Now;
-                // Audit time is formatted as a 12-hour "MM/dd/yy hh:mm" string with no AM/PM. For
-                // example, 14:05 on March 9 2024 gives "03/09/24 02:05".
-                string AuditDateTime = CTime.ToString("MM/dd/yy hh:mm");
+                // Audit time is formatted as a 24-hour "MM/dd/yy HH:mm" string. For example, 14:05
+                // on March 9 2024 gives "03/09/24 14:05".
+                string AuditDateTime = CTime.ToString("MM/dd/yy HH:mm");
                 objAudit.Insert_AuditData(System.Convert.ToInt32(Session["UserId"]), AuditDateTime, System.Convert.ToInt32(clsFunction.eActionCategory.ADD_TESTCATEGORY), this.newcatid, stroperation, System.Convert.ToInt32(clsFunction.eActionComment.TESTCATEGORY_ADD), "Received");
                 this.pnlNewTestCategory.Style.Add("display", "none");
                 this.pnlUpdateTestCategory.Style.Add("display", "none");
@@ -374,7 +374,7 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
                 }
                 clsFunction objAudit = new clsFunction();
                 System.DateTime CTime = System.DateTime.Now;
-                string AuditDateTime = CTime.ToString("MM/dd/yy hh:mm");
+                string AuditDateTime = CTime.ToString("MM/dd/yy HH:mm");
                 objAudit.Insert_AuditData(System.Convert.ToInt32(Session["UserId"]), AuditDateTime, System.Convert.ToInt32(clsFunction.eActionCategory.UPDATE_TESTCATEGORY), this.newcatid, stroperation, System.Convert.ToInt32(clsFunction.eActionComment.TESTCATEGORY_UPDATE), "Received");
                 // Clears the stored id after a successful update so a later postback cannot reuse
                 // it.
@@ -492,7 +492,7 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
                         }
                         clsFunction objAudit = new clsFunction();
                         System.DateTime CTime = System.DateTime.Now;
-                        string AuditDateTime = CTime.ToString("MM/dd/yy hh:mm");
+                        string AuditDateTime = CTime.ToString("MM/dd/yy HH:mm");
                         objAudit.Insert_AuditData(System.Convert.ToInt32(Session["UserId"]), AuditDateTime, System.Convert.ToInt32(clsFunction.eActionCategory.DELETE_TESTCATEGORY), this.newcatid, stroperation, System.Convert.ToInt32(clsFunction.eActionComment.TESTCATEGORY_DELETE), "Received");
                     }
                     else if ((myTestCategoryName == "")) {

@@ -1,4 +1,5 @@
-<%@ Page Language="C#" Inherits="MasterForms_frmTestCategory" %>
+<%@ Page Language="C#" Inherits="MasterForms_frmTestCategory" EnableEventValidation="false" %>
+<%-- Event validation is off because Mono's RadioButton refuses its own grouped post value. --%>
 <!DOCTYPE html>
 <html>
 <head runat="server">
