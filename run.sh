@@ -2,7 +2,7 @@
 # The Test Category site on 127.0.0.1: MariaDB, the site built with dotnet, fastcgi-mono-server4 and nginx.
 #   ./run.sh start   start it all and print the page's address
 #   ./run.sh stop    stop what start started
-#   ./run.sh test    start, run the tests, stop
+#   ./run.sh test    stop, start, run the tests (they empty the tables), stop
 set -euo pipefail
 cd "$(dirname "$0")"
 root=$PWD
@@ -30,15 +30,24 @@ start() {
 }
 
 stop() {
-    for pid in "$data/nginx.pid" "$data/fastcgi.pid" "$data/mariadb.pid"; do
-        [ -f "$pid" ] && kill "$(cat "$pid")" 2> /dev/null || true
-        rm -f "$pid"
+    for name in nginx fastcgi mariadb; do
+        [ -f "$data/$name.pid" ] || continue
+        pid=$(cat "$data/$name.pid")
+        kill "$pid" 2> /dev/null || true
+        while kill -0 "$pid" 2> /dev/null; do sleep 0.2; done
+        rm -f "$data/$name.pid"
     done
+}
+
+# A time zone where it is afternoon now, for the site and the tests, so that a 12-hour audit time shows.
+afternoon() {
+    local offset=$(( (15 - 10#$(date -u +%H) + 24) % 24 ))
+    if [ $offset -gt 14 ]; then export TZ=Etc/GMT+$(( 24 - offset )); else export TZ=Etc/GMT-$offset; fi
 }
 
 case "${1:-}" in
     start) start ;;
     stop) stop ;;
-    test) trap stop EXIT; start; dotnet test tests/TestCategory.Tests.csproj ;;
+    test) stop; trap stop EXIT; afternoon; start; dotnet test tests/TestCategory.Tests.csproj ;;
     *) echo "usage: $0 start|stop|test" >&2; exit 2 ;;
 esac
