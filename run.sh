@@ -22,7 +22,7 @@ start() {
         GRANT ALL ON testcategory.* TO 'testcategory'@'127.0.0.1';"
     mariadb --no-defaults -S "$sock" -uroot testcategory < src/App_Data/schema.sql
     dotnet build src/TestCategory.Web.csproj -nologo -v q
-    MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$root/src" /socket=tcp:127.0.0.1:9090 > "$data/fastcgi.log" 2>&1 &
+    fastcgi-mono-server4 /applications=/:"$root/src" /socket=tcp:127.0.0.1:9090 > "$data/fastcgi.log" 2>&1 &
     echo $! > "$data/fastcgi.pid"
     nginx -p "$root/" -c nginx.conf
     for _ in $(seq 120); do curl -s -o /dev/null http://127.0.0.1:8080/frmLogin.aspx && break; sleep 1; done
