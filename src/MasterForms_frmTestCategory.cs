@@ -172,6 +172,9 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
 
     private void BindTestCategoryData(string sortExp, string sortDir) {
         try {
+            // Paging binds again with this expression and the stored direction, so a page change
+            // keeps the order of the list it pages through.
+            this.ViewState["sortExp"] = sortExp;
             // Clears the grid first, so an empty or failed load shows no rows left over from the
             // last bind.
             this.gdvTestCategorys.DataSource = null;
@@ -218,6 +221,7 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
             }
         }
         catch (System.Exception ex) {
+            System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, typeof(System.Web.UI.Page), "LoadMessage", "<script language=\"javascript\">alert(\'Test Categories Could Not Be Loaded. \');</script>", false);
         }
         finally {
             // Runs on every bind, including the binds that follow a save or delete, so the stored
@@ -312,8 +316,8 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
                 strErrMesg = "Record Saved Successfully. ";
                 testcategoryask = ("<script language=\"javascript\">alert(\'" 
                             + (strErrMesg + "\'); </script>"));
-                // All alerts register under the key "UserMessage", so only one message is emitted
-                // per postback.
+                // The alerts of a save, update or delete register under the key "UserMessage", so
+                // only one of them is emitted per postback.
                 System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, typeof(System.Web.UI.Page), "UserMessage", testcategoryask, false);
                 // sortExp is empty, so this rebind does not sort. Reading sortOrder here still
                 // toggles the stored direction.
@@ -331,11 +335,14 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
             this.btnSaveTestCategory.Style.Add("Display", "");
         }
         catch (System.Exception ex) {
+            System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, typeof(System.Web.UI.Page), "UserMessage", "<script language=\"javascript\">alert(\'Record Not Saved. \');</script>", false);
         }
         finally {
-            // Runs even on failure, so the add form always comes back blank.
+            // Runs even on failure, so the add form always comes back blank and the connection is
+            // released on every path.
             this.txtTestCatNm.Text = string.Empty;
             this.txtTestCatDesc.Text = string.Empty;
+            this.dbobj.dbManager.Dispose();
         }
     }
 
@@ -399,21 +406,23 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
             this.btnUpdateTestCategory.Style.Add("Display", "");
         }
         catch (System.Exception ex) {
+            System.Web.UI.ScriptManager.RegisterStartupScript(this.Page, typeof(System.Web.UI.Page), "UserMessage", "<script language=\"javascript\">alert(\'Record Not Updated. \');</script>", false);
         }
         finally {
             this.txtUpdateTestCatNm.Text = string.Empty;
             this.txtUpdateTestCatDesc.Text = string.Empty;
+            this.dbobj.dbManager.Dispose();
         }
 
     }
         
     /// <summary>
-    /// Only the page index changes. Rebinding reads sortOrder, so the direction toggles on each
-    /// page change too.
+    /// Only the page index changes. The last bind's sort expression and the stored direction are
+    /// read without the toggling getter, so the order stays as it was.
     /// </summary>
     protected void gdvTestCategorys_PageIndexChanging(object sender, System.Web.UI.WebControls.GridViewPageEventArgs e) {
         this.gdvTestCategorys.PageIndex = e.NewPageIndex;
-        this.BindTestCategoryData("", this.sortOrder);
+        this.BindTestCategoryData(System.Convert.ToString(this.ViewState["sortExp"]), this.ViewState["sortOrder"].ToString());
     }
     
     /// <summary>
@@ -504,6 +513,9 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
                     }
                 }
                 catch (System.Exception ex) {
+                    // A row whose delete fails is listed with the rows that could not be deleted.
+                    myTestCategoryName = (((myTestCategoryName == "") ? "" : (myTestCategoryName + ",")) 
+                                + ((System.Web.UI.WebControls.LinkButton)(row.FindControl("lnkbtnTestCategoryName"))).Text);
                 }
             }
         }

@@ -79,5 +79,8 @@ public static class Db
         return rows;
     }
 
+    /// <summary>The site's open connections to the database, and this helper's own.</summary>
+    public static int Connections() => int.Parse(Rows("SELECT COUNT(*) FROM information_schema.PROCESSLIST WHERE USER = 'testcategory'")[0][0]);
+
     public static string Id(string name) => Rows("SELECT TestCatId FROM tbTestCategory WHERE TestCatNm = @value", name)[0][0];
 }

@@ -18,7 +18,7 @@ public class TestCategoryPageTests
 
     public TestCategoryPageTests()
     {
-        Db.Rows("DELETE FROM tbTest; DELETE FROM tbTestCategory; DELETE FROM tbAuditData");
+        Db.Rows("DROP TRIGGER IF EXISTS DeleteFails; DELETE FROM tbTest; DELETE FROM tbTestCategory; DELETE FROM tbAuditData");
         site = new Site().SignIn(UserId);
     }
 
@@ -53,6 +53,10 @@ public class TestCategoryPageTests
         site.Add("Blood");
         Assert.Equal(new[] { "Blood" }, site.Get(Site.PagePath).Names);
         Assert.DoesNotContain("id=\"lblMsg\"", site.Html);
+        Db.Rows("RENAME TABLE tbTestCategory TO tbTestCategoryAway");
+        site.Get(Site.PagePath);
+        Db.Rows("RENAME TABLE tbTestCategoryAway TO tbTestCategory");
+        Assert.Contains("Test Categories Could Not Be Loaded.", site.Html);
     }
 
     [Fact]
@@ -73,6 +77,8 @@ public class TestCategoryPageTests
         }
         Assert.Equal(names[..10], site.Names);
         Assert.Equal(names[10..], site.Event("gdvTestCategorys", "Page$2").Names);
+        site.Get(Site.PagePath).Event("gdvTestCategorys", "Sort$TestCatNm");
+        Assert.Equal(names[..1], site.Event("gdvTestCategorys", "Page$2").Names);
     }
 
     [Fact]
@@ -82,8 +88,12 @@ public class TestCategoryPageTests
         Assert.Contains("Record Saved Successfully.", site.Html);
         Assert.Matches(">Blood</a>\\s*</td><td>blood tests</td><td>Multiple</td>", site.Html);
         AssertAudits(0, Db.Id("Blood"));
-        site.Add("Blood");
+        var connections = Db.Connections();
+        site.Add("Blood").Add("Blood").Add("Blood");
         Assert.Contains("TestType Already Exist!", site.Html);
+        Assert.True(Db.Connections() <= connections, "a refused save keeps its connection");
+        site.Add("Serum", "rdbtnSingle", new string('x', 501));
+        Assert.Contains("Record Not Saved.", site.Html);
         Assert.Equal(new[] { "Blood" }, site.Get(Site.PagePath).Names);
         AssertAudits(0, Db.Id("Blood"));
     }
@@ -100,8 +110,15 @@ public class TestCategoryPageTests
         Assert.Contains("Record Updated Successfully.", site.Html);
         Assert.Matches(">Serum</a>\\s*</td><td>serum tests</td><td>Single</td>", site.Html);
         AssertAudits(1, Db.Id("Serum"));
-        site.ClickName("Serum").Post(("txtUpdateTestCatNm", "Urine"), ("btnUpdateTestCategory", "Update"));
-        Assert.Contains("TestType Already Exist!", site.Html);
+        var connections = Db.Connections();
+        for (var i = 0; i < 3; i++)
+        {
+            site.ClickName("Serum").Post(("txtUpdateTestCatNm", "Urine"), ("btnUpdateTestCategory", "Update"));
+            Assert.Contains("TestType Already Exist!", site.Html);
+        }
+        Assert.True(Db.Connections() <= connections, "a refused update keeps its connection");
+        site.ClickName("Serum").Post(("txtUpdateTestCatNm", "Serum"), ("txtUpdateTestCatDesc", new string('x', 501)), ("btnUpdateTestCategory", "Update"));
+        Assert.Contains("Record Not Updated.", site.Html);
         Assert.Equal(new[] { "Serum", "Urine" }, site.Get(Site.PagePath).Names);
     }
 
@@ -115,6 +132,10 @@ public class TestCategoryPageTests
         Assert.Contains("Cannot Delete Urine Because It is in used", site.Html);
         Assert.Equal(new[] { "Urine", "Serum" }, site.Names);
         AssertAudits(2, blood);
+        Db.Rows("CREATE TRIGGER DeleteFails BEFORE DELETE ON tbTestCategory FOR EACH ROW SIGNAL SQLSTATE '45000'");
+        site.Post((site.RowBox("Serum"), "on"), ("btnDeleteTestCategory", "Delete"));
+        Db.Rows("DROP TRIGGER DeleteFails");
+        Assert.Contains("Cannot Delete Serum Because It is in used", site.Html);
     }
 
     [Fact]
