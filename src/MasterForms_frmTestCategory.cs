@@ -11,26 +11,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using global::System;
-using global::System.Web;
-using global::System.Web.Caching;
 using global::System.Runtime.CompilerServices;
 using global::System.CodeDom.Compiler;
-using global::System.Web.Profile;
-using global::System.Web.Security;
-using global::System.Web.SessionState;
-using global::System.Web.UI;
-using global::System.Web.UI.WebControls;
 using global::AjaxControlToolkit;
-using System.Data.SqlClient;
-using System.Data;
 using System.Data.Common;
-using System.Web.UI.WebControls.WebParts;
-
-
-
-
-
 
 public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.Web.SessionState.IRequiresSessionState {
     
