@@ -125,7 +125,7 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
         }
         // Only the first GET sets the sort state and binds the grid. Postbacks rebind from the
         // handlers after each change.
-        if ((this.Page.IsPostBack != true)) {
+        if (!this.Page.IsPostBack) {
             // sortOrder's getter calls ToString on this entry, so it has to exist before any sort,
             // page or save handler reads it.
             this.ViewState["sortOrder"] = "";
@@ -283,10 +283,10 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
             // row records. When either comes back empty, the value left from an earlier call in
             // this request is kept.
             if ((this.dbobj.dbManager.Parameters[5].Value.ToString().Trim() == "1")) {
-                if ((System.Convert.ToString(this.dbobj.dbManager.Parameters[6].Value.ToString().Trim()) != "")) {
-                    this.newcatid = System.Convert.ToInt32(System.Convert.ToString(this.dbobj.dbManager.Parameters[6].Value.ToString().Trim()));
+                if ((this.dbobj.dbManager.Parameters[6].Value.ToString().Trim() != "")) {
+                    this.newcatid = System.Convert.ToInt32(this.dbobj.dbManager.Parameters[6].Value.ToString().Trim());
                 }
-                if ((System.Convert.ToString(this.dbobj.dbManager.Parameters[7].Value.ToString().Trim()) != "")) {
+                if ((this.dbobj.dbManager.Parameters[7].Value.ToString().Trim() != "")) {
                     this.stroperation = this.dbobj.dbManager.Parameters[7].Value.ToString().Trim();
                 }
                 clsFunction objAudit = new clsFunction();
@@ -357,10 +357,10 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
             string strErrMesg = string.Empty;
             string testcategoryask = string.Empty;
             if ((this.dbobj.dbManager.Parameters[5].Value.ToString().Trim() == "1")) {
-                if ((System.Convert.ToString(this.dbobj.dbManager.Parameters[6].Value.ToString().Trim()) != "")) {
-                    this.newcatid = System.Convert.ToInt32(System.Convert.ToString(this.dbobj.dbManager.Parameters[6].Value.ToString().Trim()));
+                if ((this.dbobj.dbManager.Parameters[6].Value.ToString().Trim() != "")) {
+                    this.newcatid = System.Convert.ToInt32(this.dbobj.dbManager.Parameters[6].Value.ToString().Trim());
                 }
-                if ((System.Convert.ToString(this.dbobj.dbManager.Parameters[7].Value.ToString().Trim()) != "")) {
+                if ((this.dbobj.dbManager.Parameters[7].Value.ToString().Trim() != "")) {
                     this.stroperation = this.dbobj.dbManager.Parameters[7].Value.ToString().Trim();
                 }
                 clsFunction objAudit = new clsFunction();
@@ -414,7 +414,7 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
     /// opens the popup. The order matters because the fields must be set before Show renders them.
     /// </summary>
     protected void gdvTestCategorys_RowCommand(object sender, System.Web.UI.WebControls.GridViewCommandEventArgs e) {
-        if ((e.CommandName.ToString().Trim() == "View")) {
+        if ((e.CommandName.Trim() == "View")) {
             int testcatid = System.Convert.ToInt32(e.CommandArgument);
             this.ViewState["TestCatId"] = System.Convert.ToString(testcatid);
             this.GetCategoryDetails(testcatid);
@@ -437,9 +437,8 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
     /// </summary>
     protected void gdvTestCategorys_RowCreated(object sender, System.Web.UI.WebControls.GridViewRowEventArgs e) {
         if ((e.Row.RowType == System.Web.UI.WebControls.DataControlRowType.DataRow)) {
-            if ((((((int)(e.Row.RowState)) == ((int)(System.Web.UI.WebControls.DataControlRowState.Normal)))  
-                        || (e.Row.RowState == System.Web.UI.WebControls.DataControlRowState.Alternate)) 
-                        == true)) {
+            if (((e.Row.RowState == System.Web.UI.WebControls.DataControlRowState.Normal) 
+                        || (e.Row.RowState == System.Web.UI.WebControls.DataControlRowState.Alternate))) {
                 System.Web.UI.WebControls.CheckBox chkChild = ((System.Web.UI.WebControls.CheckBox)(e.Row.Cells[1].FindControl("Chk")));
                 // This depends on HeaderRow already existing when data rows are created, and on
                 // the template holding "Chk" and "ChkAll".
@@ -477,10 +476,10 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
                     dbobj.dbManager.AddParameters(7, "@OutParaTable", "inoutparam", "Output", 150);
                     dbobj.dbManager.ExecuteNonQuery(System.Data.CommandType.StoredProcedure, "sp_tbTestCategory");
                     if ((this.dbobj.dbManager.Parameters[5].Value.ToString().Trim() == "0")) {
-                        if ((System.Convert.ToString(this.dbobj.dbManager.Parameters[6].Value.ToString().Trim()) != "")) {
-                            this.newcatid = System.Convert.ToInt32(System.Convert.ToString(this.dbobj.dbManager.Parameters[6].Value.ToString().Trim()));
+                        if ((this.dbobj.dbManager.Parameters[6].Value.ToString().Trim() != "")) {
+                            this.newcatid = System.Convert.ToInt32(this.dbobj.dbManager.Parameters[6].Value.ToString().Trim());
                         }
-                        if ((System.Convert.ToString(this.dbobj.dbManager.Parameters[7].Value.ToString().Trim()) != "")) {
+                        if ((this.dbobj.dbManager.Parameters[7].Value.ToString().Trim() != "")) {
                             this.stroperation = this.dbobj.dbManager.Parameters[7].Value.ToString().Trim();
                         }
                         clsFunction objAudit = new clsFunction();
