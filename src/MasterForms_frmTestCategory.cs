@@ -257,13 +257,13 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
     private void fnSaveTestCategory() {
         string strErrMesg = string.Empty;
         string testcategoryask = string.Empty;
-        int Result = 0;
+        int Quantity = 0;
         if (this.rdbtnSingle.Checked) {
-            Result = 1;
+            Quantity = 1;
         }
         else {
             if (this.rdbtnMultiple.Checked) {
-                Result = 2;
+                Quantity = 2;
             }
         }
         try {
@@ -274,7 +274,7 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
             dbobj.dbManager.AddParameters(1, "@TestCatId", "0", "Input", 0);
             dbobj.dbManager.AddParameters(2, "@TestCatNm", this.txtTestCatNm.Text, "Input", 0);
             dbobj.dbManager.AddParameters(3, "@TestCatDescription", this.txtTestCatDesc.Text, "Input", 0);
-            dbobj.dbManager.AddParameters(4, "@Quantity", System.Convert.ToInt32(Result), "Input", 0);
+            dbobj.dbManager.AddParameters(4, "@Quantity", Quantity, "Input", 0);
             dbobj.dbManager.AddParameters(5, "@ResultId", "inoutparam", "Output", 150);
             dbobj.dbManager.AddParameters(6, "@OutParaID", "inoutparam", "Output", 150);
             dbobj.dbManager.AddParameters(7, "@OutParaTable", "inoutparam", "Output", 150);
