@@ -290,10 +290,9 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
                     this.stroperation = this.dbobj.dbManager.Parameters[7].Value.ToString().Trim();
                 }
                 clsFunction objAudit = new clsFunction();
-                System.DateTime CTime = System.DateTime.Now;
                 // Audit time is formatted as a 24-hour "MM/dd/yy HH:mm" string. For example, 14:05
                 // on March 9 2024 gives "03/09/24 14:05".
-                string AuditDateTime = CTime.ToString("MM/dd/yy HH:mm");
+                string AuditDateTime = System.DateTime.Now.ToString("MM/dd/yy HH:mm");
                 objAudit.Insert_AuditData(System.Convert.ToInt32(Session["UserId"]), AuditDateTime, System.Convert.ToInt32(clsFunction.eActionCategory.ADD_TESTCATEGORY), this.newcatid, stroperation, System.Convert.ToInt32(clsFunction.eActionComment.TESTCATEGORY_ADD), "Received");
                 this.pnlNewTestCategory.Style.Add("display", "none");
                 this.pnlUpdateTestCategory.Style.Add("display", "none");
@@ -364,8 +363,7 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
                     this.stroperation = this.dbobj.dbManager.Parameters[7].Value.ToString().Trim();
                 }
                 clsFunction objAudit = new clsFunction();
-                System.DateTime CTime = System.DateTime.Now;
-                string AuditDateTime = CTime.ToString("MM/dd/yy HH:mm");
+                string AuditDateTime = System.DateTime.Now.ToString("MM/dd/yy HH:mm");
                 objAudit.Insert_AuditData(System.Convert.ToInt32(Session["UserId"]), AuditDateTime, System.Convert.ToInt32(clsFunction.eActionCategory.UPDATE_TESTCATEGORY), this.newcatid, stroperation, System.Convert.ToInt32(clsFunction.eActionComment.TESTCATEGORY_UPDATE), "Received");
                 // Clears the stored id after a successful update so a later postback cannot reuse
                 // it.
@@ -483,8 +481,7 @@ public class MasterForms_frmTestCategory : System.Web.UI.Page, global::System.We
                             this.stroperation = this.dbobj.dbManager.Parameters[7].Value.ToString().Trim();
                         }
                         clsFunction objAudit = new clsFunction();
-                        System.DateTime CTime = System.DateTime.Now;
-                        string AuditDateTime = CTime.ToString("MM/dd/yy HH:mm");
+                        string AuditDateTime = System.DateTime.Now.ToString("MM/dd/yy HH:mm");
                         objAudit.Insert_AuditData(System.Convert.ToInt32(Session["UserId"]), AuditDateTime, System.Convert.ToInt32(clsFunction.eActionCategory.DELETE_TESTCATEGORY), this.newcatid, stroperation, System.Convert.ToInt32(clsFunction.eActionComment.TESTCATEGORY_DELETE), "Received");
                     }
                     else if ((myTestCategoryName == "")) {
